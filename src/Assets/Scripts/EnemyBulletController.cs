@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyBulletController : MonoBehaviour
+{
+    public EnemyAgent enemy;
+}
