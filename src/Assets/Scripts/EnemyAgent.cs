@@ -85,8 +85,7 @@ public class EnemyAgent : MonoBehaviour
 
         thisexplodeeffect = Instantiate(explodeeffect, transform.position, Quaternion.identity);
 
-        GameObject self = gameObject;
-        enemyManager.RemoveEnemy(self);
+        enemyManager.RemoveEnemy(gameObject);
         enemyManager.score += 1000;
     }
 
