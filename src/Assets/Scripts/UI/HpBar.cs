@@ -23,7 +23,7 @@ public class HpBar : MonoBehaviour
 
     void LateUpdate()
     {
-        hpbar.fillAmount = (float)(player.hp) / (float)(player.maxhp);
+        hpbar.fillAmount = (float)player.hp / player.maxhp;
         hptext.text = player.hp.ToString() + " / " +  player.maxhp.ToString();
     }
 }
