@@ -24,10 +24,10 @@ public class PlayerHurtbox : MonoBehaviour
             invalid = true;
             cd = 0.2f;
             parent.Hurt(collision.GetComponent<EnemyBulletController>());
-            Invoke("ReternValid", cd);
+            Invoke("ReturnValid", cd);
         }
     }
-    private void ReternValid()
+    private void ReturnValid()
     {
         invalid = false;
     }
